@@ -390,7 +390,7 @@ namespace UnityEngine
         static object Map(object v, Dictionary<Object, Object> map)
         {
             if (v is Object o) return map.TryGetValue(o, out Object m) ? m : o;
-            if (v is EventDelegate d) return new EventDelegate((MonoBehaviour)Map(d.target, map), d.methodName, d.parameters?.Select(p => Map(p, map)).ToArray());
+            if (v is EventDelegate d) return d.callback != null ? d : new EventDelegate((MonoBehaviour)Map(d.target, map), d.methodName, d.parameters?.Select(p => Map(p, map)).ToArray());
             if (v is Array a && !(v is string))
             {
                 Array n = Array.CreateInstance(a.GetType().GetElementType(), a.Length);

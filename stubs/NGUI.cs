@@ -40,10 +40,15 @@ public class UIButton : MonoBehaviour
     public Color defaultColor = new Color(1, 1, 1);
     public string normalSprite, hoverSprite, pressedSprite, disabledSprite;
     public List<EventDelegate> onClick = new List<EventDelegate>();
+    /// <summary>The button whose onClick runs.</summary>
+    public static UIButton current;
 
     void OnClick()
     {
-        if (enabled) EventDelegate.Execute(onClick);
+        if (!enabled) return;
+        current = this;
+        EventDelegate.Execute(onClick);
+        current = null;
     }
 }
 
@@ -67,7 +72,7 @@ public class EventDelegate
     public MonoBehaviour target;
     public string methodName;
     public object[] parameters;
-    Callback callback;
+    internal Callback callback;
 
     public EventDelegate(MonoBehaviour target, string methodName, params object[] parameters)
     {
