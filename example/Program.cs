@@ -77,7 +77,7 @@ public static class Host
                 case "quit": return false;
                 case "scene": Scene(w[1]); break;
                 case "open": Open(w[1]); break;
-                case "click": Click(w[1]); break;
+                case "click": Click(string.Join(" ", w.Skip(1))); break;
                 case "set": Set(w[1], string.Join(" ", w.Skip(2))); break;
                 case "tap": Drag(F(w[1]), F(w[2]), F(w[1]), F(w[2]), 0); break;
                 case "drag": Drag(F(w[1]), F(w[2]), F(w[3]), F(w[4]), 10); break;
@@ -89,7 +89,7 @@ public static class Host
                     break;
                 case "wait": for (float t = 0; t < F(w[1]) - 1e-4f; t += FrameTime) PlayerLoop.Frame(FrameTime); break;
                 case "timescale": Time.timeScale = F(w[1]); break;
-                case "show": Show(w[1]); break;
+                case "show": Show(string.Join(" ", w.Skip(1))); break;
                 default: Console.WriteLine("unknown command: " + w[0]); break;
             }
         }
@@ -178,8 +178,14 @@ public static class Host
         Settle();
     }
 
+    /// <summary>"show *" prints every active object at the top of the scene.</summary>
     static void Show(string name)
     {
+        if (name == "*")
+        {
+            foreach (GameObject root in PlayerLoop.All.Where(g => g.transform.parent == null && g.activeSelf)) Print(root.transform, "");
+            return;
+        }
         GameObject go = Active(name);
         if (go != null) Print(go.transform, "");
     }
@@ -199,9 +205,10 @@ public static class Host
         if (g.GetComponent<TweenAlpha>() is TweenAlpha ta) s += " alpha=" + ta.value.ToString("0.##");
         if (g.GetComponent<AudioSource>() is AudioSource au) s += " volume=" + au.volume.ToString("0.##");
         if (g.GetComponent<Camera>() is Camera c) s += " size=" + c.orthographicSize.ToString("0.##");
-        if (g.GetComponent<ParticleSystem>() is ParticleSystem ps) s += " emission=" + (ps.enableEmission ? "on" : "off") + " t=" + ps.time.ToString("0.##");
+        if (g.GetComponent<ParticleSystem>() is ParticleSystem ps) s += " emission=" + (ps.enableEmission ? "on" : "off") + " color=" + ps.startColor + " t=" + ps.time.ToString("0.##");
+        if (g.GetComponent<SpriteRenderer>() is SpriteRenderer sr && sr.color.b < 1) s += " color=" + sr.color;
         if (g.GetComponent<LineRenderer>() is LineRenderer lr) s += " line " + string.Join(" -> ", lr.positions);
-        if (g.GetComponent<SpriteRenderer>() != null || g.GetComponent<Camera>() != null || t.parent == null) s += " at " + t.position + (t.localScale.x != 1 ? " scale " + t.localScale : "");
+        if (g.GetComponent<SpriteRenderer>() != null || g.GetComponent<Camera>() != null || t.parent == null || t.localPosition.y != 0) s += " at " + t.position + (t.localScale.x != 1 ? " scale " + t.localScale : "");
         Console.WriteLine(s);
         foreach (Transform child in t)
             if (child.gameObject.activeSelf) Print(child, indent + "  ");
