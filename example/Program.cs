@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 public static class Host
 {
     /// <summary>The editor tools: every case of MapEditor.ToggleEditObject's switch has its button.</summary>
-    static readonly string[] Tools =
+    public static readonly string[] Tools =
     {
         "TogglePlayer", "ToggleBlock", "ToggleBluePortal", "ToggleStar", "ToggleEraser", "spike_up",
         "spike_right", "spike_down", "spike_left", "AngleBlock_Right", "AngleBlock_Left",
@@ -108,11 +108,11 @@ public static class Host
         PlayerLoop.Frame(FrameTime);
     }
 
-    /// <summary>Opening the editor or a level from the main screen, as the main screen's buttons (absent
-    /// from these files) would: the editor starts a new map when there is none.</summary>
+    /// <summary>Opens a scene as the buttons that open it (absent from these files) would: the editor
+    /// starts a new map when there is none and edits the open one otherwise.</summary>
     static void Scene(string name)
     {
-        if (name == "MapEditor" && Global.activeLevel == null) Global.nMode = Global.Mode.MapEditor_New;
+        if (name == "MapEditor") Global.nMode = Global.activeLevel == null ? Global.Mode.MapEditor_New : Global.Mode.MapEditor_Edit;
         SceneManager.LoadScene(name);
         Settle();
     }
