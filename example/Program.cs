@@ -220,6 +220,7 @@ public static class Host
     {
         GameObject go = new GameObject(name);
         if (parent != null) go.transform.SetParent(parent);
+        go.transform.localPosition = new Vector3(0, 0, 0);
         go.SetActive(active);
         return go;
     }

@@ -135,13 +135,12 @@ public class MapEditorTests
     public void SaveWritesTheLevelAndItsChanges()
     {
         Run run = new Run().WithPlayer();
-        run.Start(Editor + "click ToggleSettings;click ToggleBlock;tap 2.5 -3.5;click Save");
-        string first = Level(run);
-        Assert.Contains("author=" + Environment.MachineName, first);
-        Assert.Contains("object=0,6,5,1", first);
-        Assert.Contains("gravity=1", first);
         run.Start(Editor + "click ToggleSettings;click ToggleBlock;tap 2.5 -3.5;click Save;click ToggleBlock;tap 3.5 -3.5;click Save");
-        Assert.Contains("object=1,7,5,1", Level(run));
+        string level = Level(run);
+        Assert.Contains("author=" + Environment.MachineName, level);
+        Assert.Contains("gravity=1", level);
+        Assert.Contains("object=0,6,5,1", level);
+        Assert.Contains("object=1,7,5,1", level);
     }
 
     [Fact]
