@@ -81,9 +81,9 @@ public class MapEditorTests
             + "click ToggleBlock;drag 6.5 -8.5 9.5 -8.5;tap 2.5 -3.5;tap 60.5 -3.5;tap 2.5 5.5;click ToggleWarp_Enter;tap 12.5 -5.5;tap 13.5 -5.5;show *;click Save");
         Assert.Contains("scale (-0.8, 0.8, 1)", Run.After(output, "show Player_0"));
         string all = Run.After(output, "show *");
-        Assert.Single(all.Split('\n').Where(l => l.StartsWith("Player_0")));
+        Assert.Single(all.Split("\n"), l => l.StartsWith("Player_0"));
         Assert.Equal(new[] { 6, 7, 8, 9 }, all.Split('\n').Where(l => l.StartsWith("BLOCK_1")).Select(l => int.Parse(l.Split('(')[1].Split(',')[0])));
-        Assert.Single(all.Split('\n').Where(l => l.StartsWith("WARPENT_14")));
+        Assert.Single(all.Split("\n"), l => l.StartsWith("WARPENT_14"));
         string level = Level(run);
         Assert.Contains("object=0,6,5,0", level);
         Assert.Contains("object=5,16,7,14", level);
