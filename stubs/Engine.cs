@@ -53,7 +53,6 @@ namespace UnityEngine
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public Transform transform { get { return gameObject.transform; } }
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
-        public void SendMessage(string method) { gameObject.SendMessage(method); }
     }
 
     public class Behaviour : Component
@@ -70,6 +69,7 @@ namespace UnityEngine
     {
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal float resumeAt;
+        internal int resumeFrame;
         internal Coroutine waitFor;
         internal bool done;
     }
@@ -92,8 +92,6 @@ namespace UnityEngine
         {
             return StartCoroutine((IEnumerator)PlayerLoop.Method(GetType(), methodName).Invoke(this, null));
         }
-
-        public void StopAllCoroutines() { coroutines.Clear(); }
     }
 
     public class GameObject : Object
@@ -106,7 +104,6 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -175,8 +172,6 @@ namespace UnityEngine
         }
 
         public Transform root { get { return parent == null ? this : parent.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int i) { return children[i]; }
 
         public void SetParent(Transform p)
         {
@@ -189,7 +184,6 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string n) { return children.FirstOrDefault(c => c.name == n && !c.destroyed); }
-        public Transform Find(string n) { return FindChild(n); }
 
         public void Translate(float x, float y, float z) { localPosition += new Vector3(x, y, z); }
 
@@ -203,6 +197,7 @@ namespace UnityEngine
         internal static List<Object> destroyQueue = new List<Object>();
         internal static int buildingPrefab;
         internal static bool loading;
+        static int frameCount;
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>Called for an exception that a script throws: Unity logs it and goes on with the frame.</summary>
@@ -267,6 +262,7 @@ namespace UnityEngine
             Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
+            frameCount++;
             SceneManagement.SceneManager.ApplyPending();
 
             foreach (MonoBehaviour b in Live().Where(b => !b.started))
@@ -285,7 +281,7 @@ namespace UnityEngine
 
             foreach (MonoBehaviour b in Live())
                 foreach (Coroutine c in b.coroutines.ToList())
-                    if (b.live && !b.destroyed && b.coroutines.Contains(c) && (c.waitFor == null ? Time.time >= c.resumeAt - 1e-5f : c.waitFor.done))
+                    if (b.live && !b.destroyed && b.coroutines.Contains(c) && (c.waitFor == null ? frameCount >= c.resumeFrame && Time.time >= c.resumeAt - 1e-5f : c.waitFor.done))
                         Step(c);
 
             EndOfFrame();
@@ -326,16 +322,16 @@ namespace UnityEngine
                 if (!more) { c.stack.Pop(); continue; }
                 object y = top.Current;
                 if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
-                if (y is WaitForSeconds w) c.resumeAt = Time.time + w.seconds;
-                else if (y is Coroutine other) c.waitFor = other;
-                else c.resumeAt = Time.time + 1e-4f;
+                c.resumeFrame = frameCount + 1;
+                c.resumeAt = y is WaitForSeconds w ? Time.time + w.seconds : 0;
+                if (y is Coroutine other) c.waitFor = other;
                 return;
             }
             c.done = true;
         }
 
         /// <summary>Builds a prefab: its objects get no Awake, Start or Update until cloned.</summary>
-        public static GameObject BuildPrefab(Func<GameObject> build)
+        internal static GameObject BuildPrefab(Func<GameObject> build)
         {
             buildingPrefab++;
             try { return build(); }

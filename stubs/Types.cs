@@ -64,7 +64,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public enum KeyCode { None, Escape, Return, Space }
+    public enum KeyCode { None, Escape }
 
     public struct Touch { public int fingerId; }
 
@@ -78,7 +78,6 @@ namespace UnityEngine
         public static Touch GetTouch(int i) { throw new ArgumentOutOfRangeException(nameof(i), "no touches on a desktop"); }
         public static bool GetMouseButtonDown(int b) { return b == 0 && down; }
         public static bool GetMouseButtonUp(int b) { return b == 0 && up; }
-        public static bool GetMouseButton(int b) { return b == 0 && held; }
         public static bool GetKey(KeyCode k) { return keys.Contains(k); }
 
         public static void SetMouseButton(bool pressed)
@@ -96,7 +95,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public const float pixelWidth = 1280, pixelHeight = 720;
-        public bool orthographic = true;
         public float orthographicSize = 5f;
 
         public static Camera main
@@ -183,7 +181,6 @@ namespace UnityEngine
     public class SpriteRenderer : Component
     {
         public Color color = new Color(1, 1, 1);
-        public Sprite sprite;
     }
 
     public class LineRenderer : Component
@@ -261,8 +258,6 @@ namespace UnityEngine
 
         public static string GetString(string key, string defaultValue = "") { return Read().TryGetValue(key, out string v) ? v : defaultValue; }
         public static int GetInt(string key, int defaultValue = 0) { return int.TryParse(GetString(key), out int v) ? v : defaultValue; }
-        public static bool HasKey(string key) { return Read().ContainsKey(key); }
-        public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
 
         public static void SetString(string key, string value)
         {
