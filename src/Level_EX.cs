@@ -46,12 +46,10 @@ public class Level_EX
         nextId = 0;
     }
 
-    /// <summary>Keeps the width within 45 to 135; objects beyond a narrower map are dropped.</summary>
+    /// <summary>Keeps the width within 45 to 135.</summary>
     public void setWidth(int w)
     {
         width = Math.Clamp(w, 45, 135);
-        foreach (MapObject mo in objects.FindAll(o => o.x >= width))
-            removeObject(mo.x, mo.y, mo.type);
     }
 
     public bool PlayerExists()

@@ -70,8 +70,6 @@ namespace UnityEngine
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal float resumeAt;
         internal int resumeFrame;
-        internal Coroutine waitFor;
-        internal bool done;
     }
 
     public class MonoBehaviour : Behaviour
@@ -281,7 +279,7 @@ namespace UnityEngine
 
             foreach (MonoBehaviour b in Live())
                 foreach (Coroutine c in b.coroutines.ToList())
-                    if (b.live && !b.destroyed && b.coroutines.Contains(c) && (c.waitFor == null ? frameCount >= c.resumeFrame && Time.time >= c.resumeAt - 1e-5f : c.waitFor.done))
+                    if (b.live && !b.destroyed && b.coroutines.Contains(c) && frameCount >= c.resumeFrame && Time.time >= c.resumeAt - 1e-5f)
                         Step(c);
 
             EndOfFrame();
@@ -312,7 +310,6 @@ namespace UnityEngine
 
         internal static void Step(Coroutine c)
         {
-            c.waitFor = null;
             while (c.stack.Count > 0)
             {
                 IEnumerator top = c.stack.Peek();
@@ -324,10 +321,8 @@ namespace UnityEngine
                 if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 c.resumeFrame = frameCount + 1;
                 c.resumeAt = y is WaitForSeconds w ? Time.time + w.seconds : 0;
-                if (y is Coroutine other) c.waitFor = other;
                 return;
             }
-            c.done = true;
         }
 
         /// <summary>Builds a prefab: its objects get no Awake, Start or Update until cloned.</summary>
