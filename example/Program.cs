@@ -109,9 +109,11 @@ public static class Host
     }
 
     /// <summary>Opens a scene as the buttons that open it (absent from these files) would: the editor
-    /// starts a new map when there is none and edits the open one otherwise.</summary>
+    /// starts a new map when there is none and edits the open one otherwise; the credits return
+    /// to the scene they were opened from.</summary>
     static void Scene(string name)
     {
+        if (name == "Credits") Global.nPreviousScene = SceneManager.GetActiveScene().buildIndex;
         if (name == "MapEditor") Global.nMode = Global.activeLevel == null ? Global.Mode.MapEditor_New : Global.Mode.MapEditor_Edit;
         SceneManager.LoadScene(name);
         Settle();
@@ -459,6 +461,7 @@ public static class Host
             b.onClick.Add(new EventDelegate(e, "ToggleEditObject_temp", b.gameObject));
         }
         e.linkWarp = Button("SetWarpLink", ui, e, "SetWarpLink");
+        e.linkWarp.gameObject.SetActive(false);
         foreach (string method in new[] { "NewMap", "TogglePlay", "Exit", "Save", "LoadLevels", "ToggleTerrains", "GridOnOff", "ToggleCamera", "ToggleSettings", "ToggleSelectMode" })
             Button(method, ui, e, method);
         Label("txt_GridStat", ui, "ON");

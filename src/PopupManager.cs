@@ -13,11 +13,12 @@ public class PopupManager : MonoBehaviour
 
     public GameObject Open(string prefab)
     {
+        int below = Stack().Count;
         GameObject popup = (GameObject)Instantiate(Resources.Load("Prefabs/Popups/" + prefab));
         popup.transform.SetParent(GameObject.Find("UI_Camera").transform);
         popup.transform.localPosition = new Vector3(0, 0, 0);
         popup.transform.localScale = new Vector3(1, 1, 1);
-        Stack().Add(popup);
+        Stack().Insert(below, popup);
         return popup;
     }
 

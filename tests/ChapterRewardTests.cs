@@ -72,5 +72,7 @@ public class ChapterRewardTests
         Assert.Contains("TotalStar \"36/54\"", Run.After(output, "show TotalStar"));
         Assert.Contains("fill=0.611", output);
         Assert.Contains("Progress sprite=Progress fill=0.667", Run.After(output, "show ChapterReward(Clone)"));
+        InProcess.Run("click Confirm");
+        Assert.Equal("ChapterReward(Clone)", Assert.Single(GameEngine.loadedObjects).name);
     }
 }

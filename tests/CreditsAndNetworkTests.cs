@@ -6,7 +6,7 @@ public class CreditsAndNetworkTests
     [Fact]
     public void CreditsScrollUntilTheEndThenEscapeFadesBackToMain()
     {
-        string output = new Run().WithPlayer().Start("scene Credits;show Scroll;wait 2;show Cloud;show End;wait 28;show End;show Scroll;key Escape;show *;wait 0.5;show MainScene");
+        string output = new Run().WithPlayer().Start("scene MapEditor;click LoadLevels;scene Main;scene Credits;show Scroll;wait 2;show Cloud;show End;wait 28;show End;show Scroll;key Escape;show *;wait 0.5;show MainScene");
         Assert.Contains("[audio BGM] plays Sound_0 at volume 1", Run.After(output, "scene Credits"));
         Assert.Contains("Credit_0 \"Game Design\"", Run.After(output, "show Scroll"));
         Assert.Contains("Credit_5 \"Thank you for playing!\"", Run.After(output, "show Scroll"));
