@@ -1418,7 +1418,8 @@ public class MapEditor : MonoBehaviour
         }
 
         // The cursor image is picked by the selected tool's number, so cursorTexture must have an
-        // entry at every value this switch can set.
+        // entry at every value this switch can set; with no tool (-1) the cursor stays as it is.
+        if(Global.btnSelected >= 0)
         Cursor.SetCursor(cursorTexture[Global.btnSelected], hotSpot, CursorMode.ForceSoftware);
 	}
 
@@ -1499,6 +1500,7 @@ public class MapEditor : MonoBehaviour
 					pressed.GetComponent<UIInput>().value = Global.activeLevel.width.ToString();
 
 					x_bound = Global.activeLevel.width - 27;
+					mapsize = Global.activeLevel.width;
 				break;
 		}
 	}

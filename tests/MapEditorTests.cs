@@ -33,7 +33,7 @@ public class MapEditorTests
     {
         Run run = new Run().WithPlayer();
         string output = run.Start(Editor + "set Slider_Gravity 0;set Slider_Resistance 1;set Slider_Clones 1;click PlusGravity;click MinusDrag;click Background_4;"
-            + string.Concat(Enumerable.Repeat("click Ink_Plus_2;", 10)) + "click Ink_Minus_0;show Settings;set ToggleRedInput -1;set CloneInput 4;set WidthInput 500;show Width;click Save");
+            + string.Concat(Enumerable.Repeat("click Ink_Plus_2;", 10)) + "click Ink_Minus_0;show Settings;set ToggleRedInput -1;set CloneInput 4;set WidthInput 500;show Width;click ToggleSettings;click Save");
         string settings = Run.After(output, "show Settings");
         Assert.Contains("label_clones \"9\"", settings);
         Assert.Contains("txt_Gravity \"-2.4\"", settings);
@@ -78,8 +78,9 @@ public class MapEditorTests
     {
         Run run = new Run().WithPlayer();
         string output = run.Start(Editor + "click ToggleSettings;click TogglePlayer;tap 2.5 -3.5;tap 5.5 -3.5;click TogglePlayer;click TogglePlayer;show Player_0;"
-            + "click ToggleBlock;drag 6.5 -8.5 9.5 -8.5;tap 2.5 -3.5;tap 60.5 -3.5;tap 2.5 5.5;click ToggleWarp_Enter;tap 12.5 -5.5;tap 13.5 -5.5;show *;click Save");
+            + "click ToggleBlock;drag 6.5 -8.5 9.5 -8.5;tap 2.5 -3.5;tap 60.5 -3.5;tap 2.5 5.5;click ToggleWarp_Enter;tap 12.5 -5.5;tap 13.5 -5.5;click TogglePlayer;show *;click Save");
         Assert.Contains("scale (-0.8, 0.8, 1)", Run.After(output, "show Player_0"));
+        Assert.DoesNotContain("Exception", output);
         string all = Run.After(output, "show *");
         Assert.Single(all.Split("\n"), l => l.StartsWith("Player_0"));
         Assert.Equal(new[] { 6, 7, 8, 9 }, all.Split('\n').Where(l => l.StartsWith("BLOCK_1")).Select(l => int.Parse(l.Split('(')[1].Split(',')[0])));
