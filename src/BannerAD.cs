@@ -3,10 +3,6 @@ using UnityEngine.SceneManagement;
 
 public class BannerAD : MonoBehaviour
 {
-    public BannerAD()
-    {
-    }
-
     public static bool bCreated;
 
     private void Start()

@@ -5,10 +5,6 @@ public class ButtonSFX : MonoBehaviour
 {
     public AudioClip buttonSFX;
 
-    public ButtonSFX()
-    {
-    }
-
     public void OnClick()
     {
         // The sound plays only while the NGUI button is enabled, so clicks on locked buttons stay

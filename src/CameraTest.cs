@@ -3,10 +3,6 @@ using UnityEngine.SceneManagement;
 
 public class CameraTest : MonoBehaviour
 {
-    public CameraTest()
-    {
-    }
-
     private void Start()
     {
         // Starts zoomed out, and Update then steps the size down toward 7.

@@ -10,10 +10,6 @@ public class ChallengeTutorial : MonoBehaviour
     public GameObject Tuto_2;
     public UILabel txt_Tuto_2;
 
-    public ChallengeTutorial()
-    {
-    }
-
     /// <summary>
     /// Locks every main-screen button and both scroll views so only the highlighted challenge
     /// button can be used during the tutorial.

@@ -34,10 +34,6 @@ public class ChapterReward : MonoBehaviour
     private bool bCalculate;
     public int ADBonus = 1;
 
-    public ChapterReward()
-    {
-    }
-
     /// <summary>
     /// Reward keys look like "LevelType_chapter_index"; for example, type 0 in chapter 3 gives
     /// "0_3_0", "0_3_1" and "0_3_2", and ChapterRewardPopup uses the same keys.

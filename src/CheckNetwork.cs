@@ -10,10 +10,6 @@ public class CheckNetwork : MonoBehaviour
 
     private int count = 0;
 
-    public CheckNetwork()
-    {
-    }
-
     private void Start()
     {
         popupManager = GameObject.Find("PopupManager").GetComponent<PopupManager>();

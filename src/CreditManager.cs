@@ -12,10 +12,6 @@ public class CreditManager : MonoBehaviour
     public UILabel[] Credits;
     public bool bBackPressed;
 
-    public CreditManager()
-    {
-    }
-
     private void Start()
     {
         if (Global.isBGM == true)
