@@ -44,7 +44,7 @@ public class Destroy : MonoBehaviour {
                 MapEditor.ObjectDestroyed(gameObject.transform.position, int.Parse(name[1]));
                 Destroy(gameObject);
             }
-            else if (Global.btnSelected == 21)
+            else if (Global.btnSelected == (int)Global.MapObjectType.LINK_WARPS)
             {
                 MapEditor.InitiateLink(gameObject.transform.position, int.Parse(name[1]));
             }
