@@ -119,19 +119,19 @@ public class DailyReward : MonoBehaviour
         // loaded-object stack. Otherwise it is just popped.
         if (Data.pData.getCurrentRewardCount(Data.nDailyRewardNum) <= 5)
         {
-            GameObject omg = (GameObject)Instantiate(Resources.Load("Prefabs/Popups/DailyEventCheckPopup"));
-            omg.transform.SetParent(GameObject.Find("UI_Camera").transform);
-            omg.transform.localPosition = new Vector3(0, 0, 0);
-            omg.transform.localScale = new Vector3(1, 1, 1);
+            GameObject checkPopup = (GameObject)Instantiate(Resources.Load("Prefabs/Popups/DailyEventCheckPopup"));
+            checkPopup.transform.SetParent(GameObject.Find("UI_Camera").transform);
+            checkPopup.transform.localPosition = new Vector3(0, 0, 0);
+            checkPopup.transform.localScale = new Vector3(1, 1, 1);
             if (SceneManager.GetActiveScene().name == "GameScene")
             {
                 GameEngine.loadedObjects.RemoveAt(GameEngine.loadedObjects.Count - 1);
-                GameEngine.loadedObjects.Add(omg);
+                GameEngine.loadedObjects.Add(checkPopup);
             }
             else
             {
                 Global.loadedObjects.RemoveAt(Global.loadedObjects.Count - 1);
-                Global.loadedObjects.Add(omg);
+                Global.loadedObjects.Add(checkPopup);
             }
         }
         else if (SceneManager.GetActiveScene().name == "GameScene")

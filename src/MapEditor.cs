@@ -73,7 +73,7 @@ public class MapEditor : MonoBehaviour
 	public static bool bDrag = false;
 	
 	public static bool bCursorChanged = false;
-	public static int bCursorType = 1;
+	public static int nCursorType = 1;
 
 	private float perspectiveZoomSpeed = 0.5f;
     private float orthoZoomSpeed = 0.1f;
@@ -154,7 +154,7 @@ public class MapEditor : MonoBehaviour
 		// cursor, and any other type re-runs the tool selection for the current Global.btnname.
 		if(bCursorChanged)
 		{
-			if(bCursorType == 0)
+			if(nCursorType == 0)
 				Cursor.SetCursor(null, Vector2.zero, CursorMode.Auto);
 			else
 				ToggleEditObject();
