@@ -1728,7 +1728,7 @@ public class MapEditor : MonoBehaviour
 	public void ChangeGravity()
 	{
 		int value = (int)(slider_gravity.value * (MapEditor.gravityRange * 2) + 0.5f);
-		float valuef = (float)((value - MapEditor.gravityRange) * MapEditor.fgravity_incr);
+		float valuef = (value - MapEditor.gravityRange) * MapEditor.fgravity_incr;
 
 		Global.activeLevel.fGravity = valuef;
 		label_gravity.text = Global.activeLevel.fGravity.ToString();
